@@ -1,0 +1,64 @@
+namespace torneTec.Veos.Components.SimulationControl.Internal.States.SimulatorStates
+{
+    using torneTec.Veos.Components.SimulationControl.Properties;
+
+    internal class SimStateConnected : SimulatorState
+    {
+        #region Constructors
+
+        public SimStateConnected()
+        {
+        }
+
+        #endregion
+
+        #region InheritedProperties
+
+        public override bool IsDownloadAvailable
+        {
+            get { return true; }
+        }
+
+        public override bool IsStartAvailable
+        {
+            get { return true; }
+        }
+
+        public override bool IsStepAvailable
+        {
+            get { return true; }
+        }
+
+        public override bool IsPauseAvailable
+        {
+            get { return false; }
+        }
+
+        public override bool IsStopAvailable
+        {
+            get { return false; }
+        }
+
+        public override bool IsSimulationActive
+        {
+            get { return false; }
+        }
+
+        public override bool IsSimulationLoaded
+        {
+            get { return true; }
+        }
+
+        public override string State
+        {
+            get { return Resources.SimStateConnected; }
+        }
+
+        public override bool IsStatic
+        {
+            get { return true; }
+        }
+
+        #endregion
+    }
+}
