@@ -1,4 +1,3 @@
-using torneTec.Veos.Components.SimulationControl.Internal.SimulationServices;
 using torneTec.Veos.Common.Libraries.VeosTypes;
 using torneTec.Veos.Components.SimulationControl.Internal.States.ProjectStates;
 using torneTec.Veos.Components.SimulationControl.Messages;
