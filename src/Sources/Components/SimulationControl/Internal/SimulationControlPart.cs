@@ -540,32 +540,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 		/// <returns>List of 'VPU' objects IVpuEntity</returns>
 		public IList<IVpuEntity> GetVpusFromOsa(string osaFile)
 		{
-			if (string.IsNullOrWhiteSpace(osaFile))
-			{
-				throw new ArgumentNullException("osaFile");
-			}
-			if (!File.Exists(osaFile))
-			{
-				throw new ArgumentException("Osa file does not exist");
-			}
-
-			
 			VpuEntities = new List<IVpuEntity>();
-			ISimulationSystem simulationSystem;
-			try
-			{
-				var settings = RpPersistenceManager.CreateNewPersistenceSettings();
-				settings.OpenSimulationApplicationExternally = true;
-				settings.ResetOptionsAfterExecution = true;
-				RpPersistenceManager.ApplySettings(settings);
-
-				ISimulationApplication simulationApplication = RpPersistenceManager.LoadArchive(osaFile);
-				simulationSystem = simulationApplication.SimulationSystem;
-			}
-			catch (Exception)
-			{
-				simulationSystem = null;
-			}
+			ISimulationSystem simulationSystem = LoadSimulationSystem(osaFile);
 
 			if(simulationSystem != null)
 			{
@@ -581,9 +557,53 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 			return VpuEntities;
 		}
 
+		/// <summary>
+		/// Gets all the bus entities from an Osa file.
+		/// </summary>
+		/// <param name="osaFile">Name of the Osa file</param>
+		/// <returns>List of 'Bus' objects IBusEntity</returns>
 		public IEnumerable<IBusEntity> GetBusesFromOsa(string osaFile)
 		{
-			yield break;
+			ISimulationSystem simulationSystem = LoadSimulationSystem(osaFile);
+			if (simulationSystem == null)
+			{
+				return new List<IBusEntity>();
+			}
+			return simulationSystem.Buses.Select(bus => (IBusEntity)new Bus(bus)).ToList();
+		}
+
+		/// <summary>
+		/// Loads the simulation system of another Osa file.
+		/// </summary>
+		/// <param name="osaFile">Name of the Osa file</param>
+		/// <returns>The simulation system, or null if the file could not be read</returns>
+		private ISimulationSystem LoadSimulationSystem(string osaFile)
+		{
+			if (string.IsNullOrWhiteSpace(osaFile))
+			{
+				throw new ArgumentNullException("osaFile");
+			}
+			if (!File.Exists(osaFile))
+			{
+				throw new ArgumentException("Osa file does not exist");
+			}
+
+			ISimulationSystem simulationSystem;
+			try
+			{
+				var settings = RpPersistenceManager.CreateNewPersistenceSettings();
+				settings.OpenSimulationApplicationExternally = true;
+				settings.ResetOptionsAfterExecution = true;
+				RpPersistenceManager.ApplySettings(settings);
+
+				ISimulationApplication simulationApplication = RpPersistenceManager.LoadArchive(osaFile);
+				simulationSystem = simulationApplication.SimulationSystem;
+			}
+			catch (Exception)
+			{
+				simulationSystem = null;
+			}
+			return simulationSystem;
 		}
 
 		/// <summary>
@@ -1078,6 +1098,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 		/// </summary>
 		private void UpdateOsaFileReference()
 		{
+			CurrentProject.SystemFile = osaFile.FullName;
 		}
 
 		#endregion
