@@ -63,12 +63,14 @@ namespace torneTec.Veos.Examples.SimulationHost
                 case "connect-by-name": Console.WriteLine(control.ConnectUnconnectedPortsByName()); break;
                 case "connect":
                     project.ConnectVpuPorts(args[1], args[2], args[3], args[4], args.Length > 5 ? uint.Parse(args[5]) : 0, args.Length > 6 ? uint.Parse(args[6]) : 0);
+                    project.InitVpuConnections();
                     break;
                 case "disconnect":
                     var port = (IVpuPortEntity)Find(project, args[1] + "." + args[2]);
                     var index = args.Length > 3 ? uint.Parse(args[3]) : 0;
                     var element = port.DataElements.ElementAt((int)index);
                     if (port.IsScalarPort) port.RemoveVpuPortConnection(element); else port.RemoveVpuPortConnection(element, 0, index);
+                    project.InitVpuConnections();
                     break;
                 case "show": Show(control); break;
                 case "props":
