@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
+using torneTec.Veos.Common.Components.VeosAccess;
 using torneTec.Veos.Components.SimulationControl.Entities;
 using Xunit;
 
@@ -54,9 +56,20 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
 
             var bad = Path.Combine(this.fixture.Folder, "bad.osa");
             File.WriteAllText(bad, "<SimulationSystem");
-            var control = this.fixture.Reset();
+            var control = this.fixture.Control;
             Assert.False(control.Open(bad));
             Assert.Null(control.CurrentProject);
+            Assert.Contains("LoadFileFailedMessage", this.MessageNames);
+            Assert.False(control.State.ProjectState.IsCloseAvailable);
+            project.ProjectDescription = "changed after leaving the project";
+            Assert.False(control.IsDirty);
+
+            Assert.True(control.Open(file));
+            control.CurrentProject.ProjectDescription = "changed";
+            Assert.False(control.Open(Path.Combine(this.fixture.Folder, "refused.osa")));
+            Assert.Contains("DirtyProjectPresentMessage", this.MessageNames);
+            SimulatorKernelProcess.Terminate();
+            Assert.True(control.Download());
         }
 
         [Fact]
@@ -151,6 +164,11 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
             Assert.Single(project.Buses);
             Assert.Equal(string.Empty, Port(project, "BodyEcu", "EngineSpeed").ReceivesFrom);
             Assert.Contains("RemoveVpuMessage", this.MessageNames);
+            var saved = Path.Combine(this.fixture.Folder, "removed.osa");
+            Assert.True(this.fixture.Control.Save(saved));
+            var controller = XDocument.Load(saved).Descendants("BusController").Single();
+            Assert.Equal(new[] { "Rx", "Tx" }, controller.Elements().Select(reference => reference.Name.LocalName));
+            Assert.Equal(2, XDocument.Load(saved).Descendants("Message").Count());
 
             Assert.Throws<ArgumentException>(() => project.RemoveVpu("EngineEcu"));
             project.RemoveVpu("BodyEcu");
@@ -215,6 +233,7 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
             var speed = Port(project, "BodyEcu", "EngineSpeed");
             speed.RemoveVpuPortConnection(speed.DataElements.Single());
             wheels.RemoveVpuPortConnection(wheels.DataElements.ElementAt(1), 2, 1);
+            Assert.Equal(string.Empty, Port(project, "EngineEcu", "WheelSpeeds").DataElements.ElementAt(2).SendsToDisplay);
             project.InitVpuConnections();
             Assert.Equal(string.Empty, speed.ReceivesFrom);
             Assert.False(speed.DataElements.Single().IsConnected);

@@ -65,7 +65,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
     {
       var remainingDir = string.Empty;
 
-      if (target.Contains(commonBaseDirectory))
+      if (target.ToLower().Contains(commonBaseDirectory.ToLower()))
         remainingDir = target.Substring(commonBaseDirectory.Length);
 
       remainingDir = remainingDir.Trim(new[] {'\\'});

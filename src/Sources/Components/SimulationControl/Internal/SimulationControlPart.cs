@@ -318,6 +318,11 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
                 return false;
             }
 
+			if (CurrentProject != null)
+			{
+				DisconnectEvents();
+			}
+			osaFile = null;
 			simulationSystem = RpPersistenceManager.CreateSimulationSystem(Guid.NewGuid(), "System");
 			simulationSystem.MetaData.Author = Environment.UserName;
 			simulationSystem.MetaData.GenerationDate = DateTime.Now;
@@ -361,13 +366,16 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 		/// <returns>Success indication.</returns>
 		public bool Open(string osaFile)
 		{
-			this.osaFile = new FileInfo(osaFile);
-
             if (IsDirty)
             {
                 Submit(new DirtyProjectPresentMessage(), OffSimMessageType.Information);
                 return false;
             }
+			this.osaFile = new FileInfo(osaFile);
+			if (CurrentProject != null)
+			{
+				DisconnectEvents();
+			}
             try
 			{
 				var settings = RpPersistenceManager.CreateNewPersistenceSettings();
@@ -385,7 +393,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 			}
 			catch (PersistenceManagerException)
 			{
+				Submit(new LoadFileFailedMessage(this.osaFile.Name, EncodeUrl(this.osaFile.FullName)), OffSimMessageType.Information);
 				CurrentProject = null;
+				StateManager.Instance.ProjectClosed();
 				return false;
 			}
 		}
@@ -702,7 +712,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 		/// </void>
 		public bool Start()
 		{
-			bool result = true;
+			bool result = false;
 			CheckProject();
 
 			if(StateManager.Instance.CurrentState.SimulatorState.IsStartAvailable)
@@ -710,6 +720,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 				try
 				{
 					OffSimAccess.Instance.StartSimulation();
+					result = true;
 				}
 				catch
 				{
@@ -913,7 +924,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 
 		private void DisconnectEvents()
 		{
-            ((INotifyPropertyChanged)simulationSystem).PropertyChanged -= OnProjectChanged;
+            simulationSystem.SimulationPropertyChanged -= OnProjectChanged;
             simulationSystem.ConnectionStateChanged -= OnConnectionStateChanged;
             if (messageResourceHandlerConnected)
 			{

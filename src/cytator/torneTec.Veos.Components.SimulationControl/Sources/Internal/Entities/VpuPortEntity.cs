@@ -141,7 +141,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                             initValueString += ", ";
                         }
 
-                        initValueString += (this.vpuPort as IVectorialVpuPort).Elements[i].InitialValue;
+                        initValueString += (this.vpuPort as IVectorialVpuPort).Elements[i].InitialValue.ToString(CultureInfo.InvariantCulture);
                     }
 
                     return initValueString.ToString(CultureInfo.InvariantCulture);
@@ -385,6 +385,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                 return;
             }
 
+            this.Project.VpuPortElementConnections.Remove(connection);
             var elementConnection = connection.Item2;
             elementConnection.VpuPortElementConnection.RemoveDestinationPortReference((IVectorialVpuPort)vpuPortEntity.HostVpuPort.VpuPortBase, targetPortElementIndex);
         }

@@ -654,6 +654,14 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
 
                 this.Buses.Clear();
             }
+            else
+            {
+                foreach (var bus in this.simulationSystem.Buses.Where(bus => this.simulationSystem.Vpus.All(vpu => vpu.BusControllers.All(controller => controller.ConnectedBus != bus))).ToList())
+                {
+                    this.simulationSystem.RemoveBus(bus);
+                    this.Buses.Remove(this.Buses.First(entity => entity.Id == bus.Id));
+                }
+            }
         }
 
         /// <summary>
@@ -704,16 +712,21 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// </summary>
         /// <param name="controller">The controller.</param>
         /// <param name="bus">The bus.</param>
-        private static void RemoveBusWithTransceivedMessages(IBusController controller, IBus bus)
+        private void RemoveBusWithTransceivedMessages(IBusController controller, IBus bus)
         {
             if (controller == null)
             {
                 return;
             }
 
+            var usedMessages = this.simulationSystem.Vpus.SelectMany(vpu => vpu.BusControllers)
+                .Where(other => other != controller && other.ConnectedBus == bus)
+                .SelectMany(other => other.RxMessages.Concat(other.TxMessages.Select(item => item.BusMessageToTransmit)))
+                .ToList();
+
             // remove Messages
-            RemoveBusMessages(controller.RxMessages, bus);
-            RemoveBusMessages(controller.TxMessages.Where(item => item.BusMessageToTransmit != null).Select(item => item.BusMessageToTransmit), bus);
+            RemoveBusMessages(controller.RxMessages.Except(usedMessages), bus);
+            RemoveBusMessages(controller.TxMessages.Where(item => item.BusMessageToTransmit != null).Select(item => item.BusMessageToTransmit).Except(usedMessages), bus);
 
         }
 
