@@ -166,9 +166,10 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
             Assert.Contains("RemoveVpuMessage", this.MessageNames);
             var saved = Path.Combine(this.fixture.Folder, "removed.osa");
             Assert.True(this.fixture.Control.Save(saved));
-            var controller = XDocument.Load(saved).Descendants("BusController").Single();
+            var document = XDocument.Load(saved);
+            var controller = document.Descendants("BusController").Single();
             Assert.Equal(new[] { "Rx", "Tx" }, controller.Elements().Select(reference => reference.Name.LocalName));
-            Assert.Equal(2, XDocument.Load(saved).Descendants("Message").Count());
+            Assert.Equal(2, document.Descendants("Message").Count());
 
             Assert.Throws<ArgumentException>(() => project.RemoveVpu("EngineEcu"));
             project.RemoveVpu("BodyEcu");
