@@ -23,9 +23,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             get { return bus.TypeIcon; }
         }
 
-        [OsimDisplayName("Name")]
-        [OsimDescription("Name")]
-        [OsimCategory("CategoryGeneral", 1)]
+        [OsimDisplayName(PropertyNames.Name)]
+        [OsimDescription(PropertyNames.Name)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
         public string Name
         {
             get { return bus.Name; }
@@ -37,17 +37,17 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             get { return bus.Id; }
         }
 
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("BusBitsPerSecond")]
-        [OsimDisplayName("BusBitsPerSecond")]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.BusBitsPerSecond)]
+        [OsimDisplayName(PropertyNames.BusBitsPerSecond)]
         public uint BitsPerSecond
         {
             get { return bus.BitsPerSecond; }
         }
 
-        [OsimDisplayName("BusType")]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("BusType")]
+        [OsimDisplayName(PropertyNames.BusType)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.BusType)]
         public string Type
         {
             get { return bus.ProtocolType.ToString(); }

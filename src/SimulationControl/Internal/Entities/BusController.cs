@@ -32,25 +32,25 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         [Browsable(false)]
         public IVpuPortBase VpuPortBase { get; private set; }
 
-        [OsimCategory("CategoryInformation", 1)]
-        [OsimDisplayName("BusControllerId")]
-        [OsimDescription("BusControllerId")]
+        [OsimCategory(CategoryNames.CategoryInformation, 1)]
+        [OsimDisplayName(PropertyNames.BusControllerId)]
+        [OsimDescription(PropertyNames.BusControllerId)]
         public uint ControllerId
         {
             get { return busController.ControllerId; }
         }
 
-        [OsimCategory("CategoryInformation", 1)]
-        [OsimDescription("BusControllerConnectedTo")]
-        [OsimDisplayName("BusControllerConnectedTo")]
+        [OsimCategory(CategoryNames.CategoryInformation, 1)]
+        [OsimDescription(PropertyNames.BusControllerConnectedTo)]
+        [OsimDisplayName(PropertyNames.BusControllerConnectedTo)]
         public string ConnectedTo
         {
             get { return busController.ConnectedBus.Name; }
         }
 
-        [OsimCategory("CategoryInformation", 1)]
-        [OsimDescription("BusControllerType")]
-        [OsimDisplayName("BusControllerType")]
+        [OsimCategory(CategoryNames.CategoryInformation, 1)]
+        [OsimDescription(PropertyNames.BusControllerType)]
+        [OsimDisplayName(PropertyNames.BusControllerType)]
         public string Type
         {
             get { return busController.ControllerType.ToString(); }

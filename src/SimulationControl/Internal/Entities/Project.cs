@@ -103,8 +103,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// get author of project from osa file
         /// </summary>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("Author")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.Author)]
         public string ProjectAuthor
         {
             get
@@ -121,8 +121,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// get description od osa file
         /// </summary>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("Description")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.Description)]
         public string ProjectDescription
         {
             get
@@ -139,8 +139,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// get project name from osa file
         /// </summary>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("Name")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.Name)]
         public string ProjectName
         {
             get
@@ -157,8 +157,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// get creation date of osa file / project
         /// </summary>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("CreationDate")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.CreationDate)]
         public string ProjectCreated
         {
             get
@@ -211,9 +211,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <value>
         /// The simulation system.
         /// </value>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("SystemFile")]
-        [OsimDescription("SystemFile")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.SystemFile)]
+        [OsimDescription(PropertyNames.SystemFile)]
         public string OSAFile
         {
             get

@@ -40,9 +40,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the acceleration factor.
         /// </summary>
         /// <value>The acceleration factor.</value>
-        [OsimDisplayName("SimulationConfigurationAccelerationFactor")]
-        [OsimDescription("SimulationConfigurationAccelerationFactor")]
-        [OsimCategory("CategorySimulationTimeOptions", 1)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationAccelerationFactor)]
+        [OsimDescription(PropertyNames.SimulationConfigurationAccelerationFactor)]
+        [OsimCategory(CategoryNames.CategorySimulationTimeOptions, 1)]
         public double AccelerationFactor
         {
             get { return this.projectConfiguration.RealTimeFactor; }
@@ -53,9 +53,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the break time.
         /// </summary>
         /// <value>The break time.</value>
-        [OsimCategory("CategorySimulationTimeOptions", 1)]
-        [OsimDescription("SimulationConfigurationBreakAtTime")]
-        [OsimDisplayName("SimulationConfigurationBreakAtTime")]
+        [OsimCategory(CategoryNames.CategorySimulationTimeOptions, 1)]
+        [OsimDescription(PropertyNames.SimulationConfigurationBreakAtTime)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationBreakAtTime)]
         public double BreakAtTime
         {
             get { return this.projectConfiguration.BreakAtTime; }
@@ -66,9 +66,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets a value indicating whether [enable simulation log].
         /// </summary>
         /// <value><c>true</c> if [enable simulation log]; otherwise, <c>false</c>.</value>
-        [OsimDisplayName("SimulationConfigurationEnableSimulationLog")]
-        [OsimDescription("SimulationConfigurationEnableSimulationLog")]
-        [OsimCategory("CategoryLogOptions", 2)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationEnableSimulationLog)]
+        [OsimDescription(PropertyNames.SimulationConfigurationEnableSimulationLog)]
+        [OsimCategory(CategoryNames.CategoryLogging, 2)]
         public bool EnableSimulationLog
         {
             get { return this.projectConfiguration.EnableSimulationLog; }
@@ -81,9 +81,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <value>
         /// <c>true</c> if simulation log is enabled for bus systems; otherwise, <c>false</c>.
         /// </value>
-        [OsimDescription("SimulationConfigurationEnableBusSimulationLog")]
-        [OsimDisplayName("SimulationConfigurationEnableBusSimulationLog")]
-        [OsimCategory("CategoryLogOptions", 2)]
+        [OsimDescription(PropertyNames.SimulationConfigurationEnableBusSimulationLog)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationEnableBusSimulationLog)]
+        [OsimCategory(CategoryNames.CategoryLogging, 2)]
         public bool EnableBusSimulationLog
         {
             get { return this.projectConfiguration.EnableBusSimulationLog; }
@@ -94,9 +94,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the simulation time.
         /// </summary>
         /// <value>The simulation time.</value>
-        [OsimCategory("CategorySimulationTimeOptions", 1)]
-        [OsimDescription("SimulationConfigurationSimulationTime")]
-        [OsimDisplayName("SimulationConfigurationSimulationTime")]
+        [OsimCategory(CategoryNames.CategorySimulationTimeOptions, 1)]
+        [OsimDescription(PropertyNames.SimulationConfigurationSimulationTime)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationSimulationTime)]
         public double SimulationTime
         {
             get { return this.projectConfiguration.SimulationTime; }
@@ -107,9 +107,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the single step time.
         /// </summary>
         /// <value>The single step time.</value>
-        [OsimCategory("CategorySimulationTimeOptions", 1)]
-        [OsimDescription("SimulationConfigurationSingleStepTime")]
-        [OsimDisplayName("SimulationConfigurationSingleStepTime")]
+        [OsimCategory(CategoryNames.CategorySimulationTimeOptions, 1)]
+        [OsimDescription(PropertyNames.SimulationConfigurationSingleStepTime)]
+        [OsimDisplayName(PropertyNames.SimulationConfigurationSingleStepTime)]
         public double SingleStepTime
         {
             get { return this.projectConfiguration.StepTime; }

@@ -131,7 +131,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// Constant for the port array size
         /// </summary>
-        public const string VpuPortArrySize = "VpuPortArraySize";
+        public const string VpuPortArraySize = "VpuPortArraySize";
 
         /// <summary>
         /// Constant for the port direction

@@ -79,8 +79,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the name of the Vpu.
         /// </summary>
         /// <value>The name of the VPU.</value>
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDisplayName("Name")]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDisplayName(PropertyNames.Name)]
         public string Name
         {
             get { return internalVpu.Name; }
@@ -90,9 +90,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the com port identifier.
         /// </summary>
         /// <value>The com port identifier.</value>
-        [OsimDescription("VpuComPortId")]
-        [OsimDisplayName("VpuComPortId")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
+        [OsimDescription(PropertyNames.VpuComPortId)]
+        [OsimDisplayName(PropertyNames.VpuComPortId)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
         public uint ComPortId
         {
             get
@@ -126,9 +126,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the serial baud rate.
         /// </summary>
         /// <value>The serial baud rate.</value>
-        [OsimDescription("VpuSerialBaudRate")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
-        [OsimDisplayName("VpuSerialBaudRate")]
+        [OsimDescription(PropertyNames.VpuSerialBaudRate)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
+        [OsimDisplayName(PropertyNames.VpuSerialBaudRate)]
         public uint SerialBaudRate
         {
             get { return (uint)internalVpu.PreBuildSerialCommunicationBaudRate; }
@@ -138,9 +138,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the TSM id.
         /// </summary>
         /// <value>The TSM id.</value>
-        [OsimDisplayName("VpuTsmIdentifier")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
-        [OsimDescription("VpuTsmIdentifier")]
+        [OsimDisplayName(PropertyNames.VpuTsmIdentifier)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
+        [OsimDescription(PropertyNames.VpuTsmIdentifier)]
         public string TsmIdentifier
         {
             get { return internalVpu.TargetSimulationModule.TsmIdentifier; }
@@ -150,9 +150,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the drift.
         /// </summary>
         /// <value>The drift.</value>
-        [OsimDescription("VpuDrift")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
-        [OsimDisplayName("VpuDrift")]
+        [OsimDescription(PropertyNames.VpuDrift)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
+        [OsimDisplayName(PropertyNames.VpuDrift)]
         public double Drift
         {
             get
@@ -170,9 +170,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets or sets the offset.
         /// </summary>
         /// <value>The offset.</value>
-        [OsimDescription("VpuOffset")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
-        [OsimDisplayName("VpuOffset")]
+        [OsimDescription(PropertyNames.VpuOffset)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
+        [OsimDisplayName(PropertyNames.VpuOffset)]
         public double Offset
         {
             get
@@ -190,8 +190,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the author.
         /// </summary>
         /// <value>The author.</value>
-        [OsimDisplayName("Author")]
-        [OsimCategory("CategoryGeneral", 1)]
+        [OsimDisplayName(PropertyNames.Author)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
         public string Author
         {
             get
@@ -204,8 +204,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the creation date.
         /// </summary>
         /// <value>The creation date.</value>
-        [OsimDisplayName("CreationDate")]
-        [OsimCategory("CategoryGeneral", 1)]
+        [OsimDisplayName(PropertyNames.CreationDate)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
         public string Date
         {
             get
@@ -222,8 +222,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the description.
         /// </summary>
         /// <value>The description.</value>
-        [OsimDisplayName("Description")]
-        [OsimCategory("CategoryGeneral", 1)]
+        [OsimDisplayName(PropertyNames.Description)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
         public string Description
         {
             get
@@ -238,9 +238,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <value>
         /// 	The TCP port if the VPU has XCP; otherwise, 0.
         /// </value>
-        [OsimDisplayName("VpuXcpOnEthPort1")]
-        [OsimDescription("VpuXcpOnEthPort1")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
+        [OsimDisplayName(PropertyNames.VpuXcpOnEthPort1)]
+        [OsimDescription(PropertyNames.VpuXcpOnEthPort1)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
         public uint XcpOnEthPort1
         {
             get
@@ -260,9 +260,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <value>
         /// 	The TCP port if the VPU has XCP; otherwise, 0.
         /// </value>
-        [OsimDisplayName("VpuXcpOnEthPort2")]
-        [OsimDescription("VpuXcpOnEthPort2")]
-        [OsimCategory("CategoryBuildTimeOptions", 2)]
+        [OsimDisplayName(PropertyNames.VpuXcpOnEthPort2)]
+        [OsimDescription(PropertyNames.VpuXcpOnEthPort2)]
+        [OsimCategory(CategoryNames.CategoryBuildTimeOptions, 2)]
         public uint XcpOnEthPort2
         {
             get

@@ -60,10 +60,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the connected to.
         /// </summary>
         /// <value>The connected to.</value>
-        [OsimCategory("CategoryConnections", 3)]
+        [OsimCategory(CategoryNames.CategoryConnections, 3)]
         [Browsable(false)]
-        [OsimDisplayName("VpuPortSendsTo")]
-        [OsimDescription("VpuPortSendsTo")]
+        [OsimDisplayName(PropertyNames.VpuPortSendsTo)]
+        [OsimDescription(PropertyNames.VpuPortSendsTo)]
         public string SendsToDisplay
         {
             get
@@ -146,9 +146,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the source element reference as a string.
         /// </summary>
         /// <value>The source element reference as a string.</value>
-        [OsimDisplayName("VpuPortReceivesFrom")]
-        [OsimDescription("VpuPortReceivesFrom")]
-        [OsimCategory("CategoryConnections", 3)]
+        [OsimDisplayName(PropertyNames.VpuPortReceivesFrom)]
+        [OsimDescription(PropertyNames.VpuPortReceivesFrom)]
+        [OsimCategory(CategoryNames.CategoryConnections, 3)]
         public string ReceivedFromDisplay
         {
             get
@@ -210,9 +210,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the name of the port.
         /// </summary>
         /// <value>The name of the port.</value>
-        [OsimDisplayName("Name")]
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDescription("Name")]
+        [OsimDisplayName(PropertyNames.Name)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDescription(PropertyNames.Name)]
         public string Name
         {
             get { return vpuPortDataElement.Name; }
@@ -233,9 +233,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// </summary>
         /// <value>The init value of the port.</value>
         [Browsable(false)]
-        [OsimDisplayName("VpuPortInitValue")]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("VpuPortInitValue")]
+        [OsimDisplayName(PropertyNames.VpuPortInitValue)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.VpuPortInitValue)]
         public double InitialValue
         {
             get { return vpuPortDataElement.InitialValue; }
@@ -246,9 +246,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// </summary>
         /// <value>The init value of the port.</value>
         [Browsable(false)]
-        [OsimDisplayName("VpuPortInitValue")]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("VpuPortInitValue")]
+        [OsimDisplayName(PropertyNames.VpuPortInitValue)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.VpuPortInitValue)]
         public double InitialValueChangeable
         {
             get { return vpuPortDataElement.InitialValue; }

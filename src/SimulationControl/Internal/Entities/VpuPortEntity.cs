@@ -68,9 +68,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the name.
         /// </summary>
         /// <value>The name.</value>
-        [OsimDisplayName("Name")]
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDescription("Name")]
+        [OsimDisplayName(PropertyNames.Name)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDescription(PropertyNames.Name)]
         public string Name
         {
             get { return this.vpuPort.Name; }
@@ -80,9 +80,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the description or an empty string, if it is not set.
         /// </summary>
         /// <value>The description.</value>
-        [OsimDisplayName("Description")]
-        [OsimCategory("CategoryGeneral", 1)]
-        [OsimDescription("Description")]
+        [OsimDisplayName(PropertyNames.Description)]
+        [OsimCategory(CategoryNames.CategoryGeneral, 1)]
+        [OsimDescription(PropertyNames.Description)]
         public string Description
         {
             get { return this.vpuPort.Description; }
@@ -92,9 +92,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the origin.
         /// </summary>
         /// <value>The origin.</value>
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDisplayName("VpuPortOrigin")]
-        [OsimDescription("VpuPortOrigin")]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDisplayName(PropertyNames.VpuPortOrigin)]
+        [OsimDescription(PropertyNames.VpuPortOrigin)]
         public string Origin
         {
             get { return this.vpuPort.Origin; }
@@ -104,9 +104,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the unit.
         /// </summary>
         /// <value>The unit.</value>
-        [OsimDisplayName("VpuPortUnit")]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("VpuPortUnit")]
+        [OsimDisplayName(PropertyNames.VpuPortUnit)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.VpuPortUnit)]
         public string Unit
         {
             get { return this.vpuPort.Unit; }
@@ -116,10 +116,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the initial value or an empty string if it is not set.
         /// </summary>
         /// <value>The initial value.</value>
-        [OsimCategory("CategoryDefinition", 2)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
         [Browsable(false)]
-        [OsimDescription("VpuPortInitValue")]
-        [OsimDisplayName("VpuPortInitValue")]
+        [OsimDescription(PropertyNames.VpuPortInitValue)]
+        [OsimDisplayName(PropertyNames.VpuPortInitValue)]
         public string InitialValue
         {
             get
@@ -156,9 +156,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// </summary>
         /// <value>The changeable initial value.</value>
         [Browsable(false)]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("VpuPortInitValue")]
-        [OsimDisplayName("VpuPortInitValue")]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.VpuPortInitValue)]
+        [OsimDisplayName(PropertyNames.VpuPortInitValue)]
         public double InitialValueChangeable
         {
             get
@@ -185,9 +185,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the direction.
         /// </summary>
         /// <value>The direction.</value>
-        [OsimDescription("VpuPortDirection")]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDisplayName("VpuPortDirection")]
+        [OsimDescription(PropertyNames.VpuPortDirection)]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDisplayName(PropertyNames.VpuPortDirection)]
         public string Direction
         {
             get { return this.vpuPort.Direction.ToString(); }
@@ -197,9 +197,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the description for the source of the incoming signal.
         /// </summary>
         /// <value>The receives from.</value>
-        [OsimDisplayName("VpuPortReceivesFrom")]
-        [OsimCategory("CategoryConnections", 3)]
-        [OsimDescription("VpuPortReceivesFrom")]
+        [OsimDisplayName(PropertyNames.VpuPortReceivesFrom)]
+        [OsimCategory(CategoryNames.CategoryConnections, 3)]
+        [OsimDescription(PropertyNames.VpuPortReceivesFrom)]
         public string ReceivesFrom
         {
             get
@@ -244,10 +244,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the size of the port array.
         /// </summary>
         /// <value>The size of the port array.</value>
-        [OsimDisplayName("VpuPortArraySize")]
+        [OsimDisplayName(PropertyNames.VpuPortArraySize)]
         [Browsable(false)]
-        [OsimCategory("CategoryDefinition", 2)]
-        [OsimDescription("VpuPortArraySize")]
+        [OsimCategory(CategoryNames.CategoryDefinition, 2)]
+        [OsimDescription(PropertyNames.VpuPortArraySize)]
         public uint PortArraySize
         {
             get
@@ -265,9 +265,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// Gets the targets which send a signal to this port.
         /// </summary>
         /// <value>The send to display.</value>
-        [OsimCategory("CategoryConnections", 3)]
-        [OsimDescription("VpuPortSendsTo")]
-        [OsimDisplayName("VpuPortSendsTo")]
+        [OsimCategory(CategoryNames.CategoryConnections, 3)]
+        [OsimDescription(PropertyNames.VpuPortSendsTo)]
+        [OsimDisplayName(PropertyNames.VpuPortSendsTo)]
         public string SendsToDisplay
         {
             get { return VpuPortsToString(this.SendsTo); }
