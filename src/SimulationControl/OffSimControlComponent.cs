@@ -10,7 +10,7 @@ namespace torneTec.Veos.Components.SimulationControl
     /// <summary>
     /// Component for controlling the SimulationManager
     /// </summary>
-    [MultiPortProviderAttribute(typeof(ISimulationControl)), MultiPortConsumerAttribute(typeof(IPersistenceManager))]
+    [MultiPortProvider(typeof(ISimulationControl)), MultiPortConsumer(typeof(IPersistenceManager))]
     public class OffSimControlComponent : ComponentBase
     {
         /// <summary>

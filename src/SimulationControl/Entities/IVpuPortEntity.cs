@@ -47,9 +47,9 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
 
         void AddVpuPortConnection(uint elementIndex, IVpuPortDataElementEntity vpuPortDataElement);
 
-        void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortEntity);
+        void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortDataElement);
 
-        void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortEntity, uint sourcePortElementIndex, uint targetPortElementIndex);
+        void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortDataElement, uint sourcePortElementIndex, uint targetPortElementIndex);
 
         void SetBrowsableAttribute(bool incomingPort);
     }

@@ -415,7 +415,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 
                 if (!discardChanges)
                 {
-                    SystemFile();
+                    AskForSystemFile();
                     if (CurrentProject.SystemFile == null)
                     {
                         result = false;
@@ -455,7 +455,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal
 			return result;
 		}
 
-		private void SystemFile()
+		private void AskForSystemFile()
 		{
 			if ((string.IsNullOrEmpty(CurrentProject.SystemFile)) &&
 				(!IsBatchModeActive))

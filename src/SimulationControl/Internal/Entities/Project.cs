@@ -29,7 +29,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// report downloaded signals
         /// </summary>
         private readonly Dictionary<Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>,
-                              IVpuPortDataElementEntity> vpuPortElementConnectionEnities =
+                              IVpuPortDataElementEntity> vpuPortElementConnectionEntities =
             new Dictionary<Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>,
                 IVpuPortDataElementEntity>();
 
@@ -45,10 +45,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <summary>
         /// init project
         /// </summary>
-        /// <param name="simaulationSystem">project root element</param>
-        public Project(ISimulationSystem simaulationSystem)
+        /// <param name="simulationSystem">project root element</param>
+        public Project(ISimulationSystem simulationSystem)
         {
-            this.simulationSystem = simaulationSystem;
+            this.simulationSystem = simulationSystem;
             this.projectConfigurationEntity = new ProjectConfiguration(this.simulationSystem.ProjectConfiguration);
 
             if (string.IsNullOrWhiteSpace(this.projectConfigurationEntity.ProjectName))
@@ -202,7 +202,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         public Dictionary<Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>,
                           IVpuPortDataElementEntity> VpuPortElementConnections
         {
-            get { return this.vpuPortElementConnectionEnities; }
+            get { return this.vpuPortElementConnectionEntities; }
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         public void InitVpuConnections()
         {
             // clear connections
-            this.vpuPortElementConnectionEnities.Clear();
+            this.vpuPortElementConnectionEntities.Clear();
 
             // get all vpu port connections which are in osa document
             var allVpuPortElemConns = this.simulationSystem.VpuPortConnections.SelectMany(x => x.SourceElements);
@@ -281,14 +281,14 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                 {
                     if (this.VpuPortElementConnections.ContainsValue(vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]))
                     {
-                        var ret = this.vpuPortElementConnectionEnities.
+                        var ret = this.vpuPortElementConnectionEntities.
                             FirstOrDefault(el => el.Value.Equals(vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]));
                         ret.Key.Item2.Destinations.Add(element);
 
-                        var tmpTupella = new Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>(element, ret.Key.Item2);
-                        if (!this.VpuPortElementConnections.ContainsKey(tmpTupella))
+                        var connectionKey = new Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>(element, ret.Key.Item2);
+                        if (!this.VpuPortElementConnections.ContainsKey(connectionKey))
                         {
-                            this.VpuPortElementConnections.Add(tmpTupella, vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]);
+                            this.VpuPortElementConnections.Add(connectionKey, vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]);
                         }
                     }
                     else
@@ -301,10 +301,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
 
                         vpuPortElemConnEntity.Destinations.Add(element);
 
-                        var tmpTupella = new Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>(element, vpuPortElemConnEntity);
-                        if (!this.VpuPortElementConnections.ContainsKey(tmpTupella))
+                        var connectionKey = new Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>(element, vpuPortElemConnEntity);
+                        if (!this.VpuPortElementConnections.ContainsKey(connectionKey))
                         {
-                            this.VpuPortElementConnections.Add(tmpTupella, vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]);
+                            this.VpuPortElementConnections.Add(connectionKey, vpuOutPortElDict[element.VpuPortDataElement.SourceElementReference]);
                         }
                     }
                 }
@@ -379,10 +379,10 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
 
             if (dstPort != null)
             {
-                var destDatavElement = dstPort.DataElements.ElementAt((int)destElementIndex);
+                var destDataElement = dstPort.DataElements.ElementAt((int)destElementIndex);
                 if (srcPort != null)
                 {
-                    srcPort.AddVpuPortConnection(sourceElementIndex, destDatavElement);
+                    srcPort.AddVpuPortConnection(sourceElementIndex, destDataElement);
                 }
             }
         }
@@ -618,7 +618,6 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                     {
                         if ((txItem.BusMessageToTransmit != null) && bus.BusMessages.Contains(txItem.BusMessageToTransmit.Id))
                         {
-                            var newMsg = bus.BusMessages[txItem.BusMessageToTransmit.Id];
                             busController.RemoveTxMessageReference(txItem);
                         }
                     }

@@ -102,8 +102,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                 }
 
                 KeyValuePair<Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity>, IVpuPortDataElementEntity> connection = this.project.VpuPortElementConnections.FirstOrDefault(v => v.Value == this);
-                IList<IVpuPortDataElementEntity> result = connection.Key != null ? connection.Key.Item2.Destinations : null;
-                return result;
+                return connection.Key != null ? connection.Key.Item2.Destinations : null;
             }
         }
 
@@ -121,8 +120,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                     Tuple<IVpuPortDataElementEntity, IVpuPortElementConnectionEntity> connection = this.project.VpuPortElementConnections.Keys.FirstOrDefault(k => k.Item1 == this);
                     if (connection != null)
                     {
-                        IVpuPortDataElementEntity source = this.project.VpuPortElementConnections[connection];
-                        return source;
+                        return this.project.VpuPortElementConnections[connection];
                     }
                 }
 
@@ -297,13 +295,13 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             foreach (var p in properties)
             {
                 // Get Meta Data class  
-                PropertyDescriptor attribs = TypeDescriptor.GetProperties(this.GetType())[p.Name];
+                PropertyDescriptor descriptor = TypeDescriptor.GetProperties(this.GetType())[p.Name];
 
                 // Get Browsable Attribute  
-                BrowsableAttribute dcAttrib = (BrowsableAttribute)attribs.Attributes[typeof(BrowsableAttribute)];
+                BrowsableAttribute attribute = (BrowsableAttribute)descriptor.Attributes[typeof(BrowsableAttribute)];
 
                 // Get private browsable field  
-                System.Reflection.FieldInfo isbrowsable = dcAttrib.GetType().GetField("browsable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                System.Reflection.FieldInfo field = attribute.GetType().GetField("browsable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
                 bool value = false;
 
@@ -347,9 +345,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                 }
 
                 // Set the flag to visible  
-                if (isbrowsable != null)
+                if (field != null)
                 {
-                    isbrowsable.SetValue(dcAttrib, value);
+                    field.SetValue(attribute, value);
                 }
             }
         }

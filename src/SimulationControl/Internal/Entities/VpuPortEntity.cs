@@ -144,7 +144,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
                         initValueString += (this.vpuPort as IVectorialVpuPort).Elements[i].InitialValue.ToString(CultureInfo.InvariantCulture);
                     }
 
-                    return initValueString.ToString(CultureInfo.InvariantCulture);
+                    return initValueString;
                 }
 
                 return string.Empty;
@@ -205,7 +205,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             get
             {
                 var simulationSystem = this.vpuPort.Owner.Owner;
-                var connection = simulationSystem.VpuPortConnections.FirstOrDefault(connection1 => connection1.DestinationPorts.Contains(this.vpuPort));
+                var connection = simulationSystem.VpuPortConnections.FirstOrDefault(conn => conn.DestinationPorts.Contains(this.vpuPort));
 
                 if (connection != null && connection.SourcePort != null)
                 {
@@ -279,7 +279,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             get
             {
                 var simulationSystem = this.vpuPort.Owner.Owner;
-                var connection = simulationSystem.VpuPortConnections.FirstOrDefault(connection1 => connection1.SourcePort == this.vpuPort);
+                var connection = simulationSystem.VpuPortConnections.FirstOrDefault(conn => conn.SourcePort == this.vpuPort);
 
                 if (connection != null)
                 {
@@ -364,9 +364,9 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
             }
         }
 
-        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortEntity)
+        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortDataElement)
         {
-            var connection = this.Project.VpuPortElementConnections.Keys.FirstOrDefault(k => k.Item1.Equals(vpuPortEntity));
+            var connection = this.Project.VpuPortElementConnections.Keys.FirstOrDefault(k => k.Item1.Equals(vpuPortDataElement));
             if (connection == null)
             {
                 return;
@@ -374,12 +374,12 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
 
             this.Project.VpuPortElementConnections.Remove(connection);
             var elementConnection = connection.Item2;
-            elementConnection.VpuPortElementConnection.RemoveDestinationPortReference((IScalarVpuPort)vpuPortEntity.HostVpuPort.VpuPortBase);
+            elementConnection.VpuPortElementConnection.RemoveDestinationPortReference((IScalarVpuPort)vpuPortDataElement.HostVpuPort.VpuPortBase);
         }
 
-        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortEntity, uint sourcePortElementIndex, uint targetPortElementIndex)
+        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortDataElement, uint sourcePortElementIndex, uint targetPortElementIndex)
         {
-            var connection = this.Project.VpuPortElementConnections.Keys.FirstOrDefault(k => k.Item1.Equals(vpuPortEntity));
+            var connection = this.Project.VpuPortElementConnections.Keys.FirstOrDefault(k => k.Item1.Equals(vpuPortDataElement));
             if (connection == null)
             {
                 return;
@@ -387,7 +387,7 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
 
             this.Project.VpuPortElementConnections.Remove(connection);
             var elementConnection = connection.Item2;
-            elementConnection.VpuPortElementConnection.RemoveDestinationPortReference((IVectorialVpuPort)vpuPortEntity.HostVpuPort.VpuPortBase, targetPortElementIndex);
+            elementConnection.VpuPortElementConnection.RemoveDestinationPortReference((IVectorialVpuPort)vpuPortDataElement.HostVpuPort.VpuPortBase, targetPortElementIndex);
         }
 
         /// <summary>
@@ -396,8 +396,8 @@ namespace torneTec.Veos.Components.SimulationControl.Internal.Entities
         /// <param name="incomingPort">if set to <c>true</c> [incoming port].</param>
         public void SetBrowsableAttribute(bool incomingPort)
         {
-            var postEntityType = this.GetType();
-            var classProperties = postEntityType.GetProperties();
+            var portEntityType = this.GetType();
+            var classProperties = portEntityType.GetProperties();
 
             foreach (var property in classProperties)
             {
